@@ -46,9 +46,7 @@ public class Bin : MonoBehaviour
         currentVeggies = new List<string>(requiredVeggies.Count);
         rocket = transform.GetComponent<Rocket>();
         emitter = transform.GetComponentInChildren<ParticleSystem>();
-        // GetComponentInChildren also searches the object itself, so this finds the sub-emitter
-        // only if the emitter's own transform has no ParticleSystem.
-        subEmitter = emitter.transform.GetComponentInChildren<ParticleSystem>();
+        subEmitter = emitter.transform.GetComponentsInChildren<ParticleSystem>()[1];
 
         if (requireCertainVeggies)
         {

@@ -80,8 +80,9 @@ public class Mole : MonoBehaviour {
             touchingVeg = null;
     }
     void Flip(){
-        GetComponent<Animator>().SetFloat("DirX", -1 * dest.x);
-        GetComponent<Animator>().SetFloat("DirY", -1 * dest.y);
+        Vector2 dir = dest - (Vector2) transform.position;
+        GetComponent<Animator>().SetFloat("DirX", -1 * dir.x);
+        GetComponent<Animator>().SetFloat("DirY", -1 * dir.y);
     }
     
     void Eat(VegetableModel2D veg) {

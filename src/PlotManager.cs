@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PlotManager : MonoBehaviour
+{
+    public Vegetable[] vegetableTypes;
+}
