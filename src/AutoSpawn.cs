@@ -9,10 +9,10 @@ public class AutoSpawn : NetworkBehaviour
     }
     
     /// <summary>
-    /// Also spawns from Start whenever a server is already active.
+    /// Also spawns from Start when a server is active and it isn't spawned yet.
     /// </summary>
     void Start() {
-     if (NetworkServer.active) {
+     if (NetworkServer.active && !isServer) {
        NetworkServer.Spawn(gameObject);
      }
    }

@@ -105,12 +105,13 @@ public class Bin : MonoBehaviour
             {
                 if (IsRequired(veg))
                 {
+                    bool wasDone = orders.All(o => o.quantity == 0);
                     UpdateOrder(veg);
 
                     // Only reached when a required vegetable arrives, so the launch fires on the
                     // delivery that brings the last quantity to zero.
                     bool allDone = orders.All(o => o.quantity == 0);
-                    if (allDone)
+                    if (allDone && !wasDone)
                     {
                         // Calculate final score
                         HandleScoring(orders.Sum(o => o.veg.scoreModifier), requiredMultiplier);

@@ -9,6 +9,7 @@ namespace UnityEngine.Networking;
 
 public class NetworkBehaviour : MonoBehaviour
 {
+    public bool isServer => NetworkServer.objects.Contains(gameObject);
     public virtual void OnStartServer() { }
 }
 
@@ -37,7 +38,7 @@ public static class NetworkServer
 
     public static void Spawn(GameObject obj)
     {
-        if (!objects.Contains(obj)) objects.Add(obj);
+        objects.Add(obj);
     }
 
     // Calls, on the client's copy, the hook of each SyncVar with the server object's value.

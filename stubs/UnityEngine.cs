@@ -208,7 +208,6 @@ public static class Scene
     {
         GameObject.live.Clear();
         Input.axes.Clear();
-        Input.pressed.Clear();
         Networking.NetworkServer.Shutdown();
         VR.VRSettings.showDeviceView = true;
     }
@@ -250,8 +249,8 @@ public class Rigidbody2D : Component
     public void MovePosition(Vector2 position) => transform.position = new Vector3(position.x, position.y, transform.position.z);
 }
 
-// A box of its size, centred on its object.
-public class Collider2D : Component { public Vector2 size = new Vector2(1, 1); }
+// A one-unit box, centred on its object.
+public class Collider2D : Component { }
 public class Collision2D { public GameObject gameObject; }
 public struct RaycastHit2D { public Collider2D collider; }
 
@@ -266,8 +265,8 @@ public static class Physics2D
         {
             Vector2 centre = box.transform.position;
             float enter = 0, exit = 1;
-            if (Slab(start.x, end.x - start.x, centre.x, box.size.x / 2, ref enter, ref exit)
-                && Slab(start.y, end.y - start.y, centre.y, box.size.y / 2, ref enter, ref exit)
+            if (Slab(start.x, end.x - start.x, centre.x, 0.5f, ref enter, ref exit)
+                && Slab(start.y, end.y - start.y, centre.y, 0.5f, ref enter, ref exit)
                 && enter <= exit && enter < nearest)
             {
                 nearest = enter;

@@ -83,6 +83,7 @@ public class BinTests : SceneTests
         Assert.Equal(0, bin.transform.position.y);
         Program.Drop(bin, Type(bin, deliveries[0]));
         Assert.Matches("^0 \\w+ \n0 \\w+ \n$", Program.Text("Order_Projector/Text_Order_TypeQuantities"));
+        Program.Drop(bin, Type(bin, deliveries[0]));
         Assert.Equal(orders.Sum(o => Type(bin, o[1]).scoreModifier) * 6, Score(bin));
         Assert.Equal(100, bin.transform.position.y);
     }

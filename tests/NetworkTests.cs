@@ -10,11 +10,12 @@ public class NetworkTests : SceneTests
         AutoSpawn early = new GameObject("Early").AddComponent<AutoSpawn>();
         early.gameObject.SendMessage("Start");
         Assert.Empty(NetworkServer.objects);
+        AutoSpawn present = new GameObject("Present").AddComponent<AutoSpawn>();
         NetworkServer.Listen(7777);
-        Assert.Equal(new[] { early.gameObject }, NetworkServer.objects);
+        present.gameObject.SendMessage("Start");
         AutoSpawn late = new GameObject("Late").AddComponent<AutoSpawn>();
         late.gameObject.SendMessage("Start");
-        Assert.Equal(new[] { early.gameObject, late.gameObject }, NetworkServer.objects);
+        Assert.Equal(new[] { early.gameObject, present.gameObject, late.gameObject }, NetworkServer.objects);
     }
 
     [Fact]
