@@ -241,7 +241,7 @@ public class Bin : MonoBehaviour
         {
             if (veg.IsPrefabOf(order.veg.vegetableModel3D) && order.quantity > 0)
             {
-                order.quantity = order.quantity-- < 0 ? 0 : order.quantity;
+                order.quantity--;
                 break;
             }
         }
